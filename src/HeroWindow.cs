@@ -1,0 +1,56 @@
+using DG.Tweening;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.UI;
+
+public class HeroWindow : MonoBehaviour
+{
+    public GameObject prefab;
+    public GameObject container;
+    public Toggle tgl;
+    public DOTweenAnimation anim;
+    void Awake()
+    {
+        tgl.onValueChanged.RemoveAllListeners();
+        tgl.onValueChanged.AddListener((bool b) =>
+        {
+            if (b == true)
+            {
+                if (b == true)
+                {
+                    anim.DORestart(false);
+                }
+            }
+            else
+            {
+                anim.DORewind();
+            }
+
+        });
+    }
+
+    List<GameObject> pool = new List<GameObject>();
+
+    public void Refresh()
+    {
+        if (pool.Count != 0)
+        {
+            foreach (GameObject go in pool)
+            {
+                Destroy(go);
+            }
+            pool = new List<GameObject>();
+        }
+
+        foreach (HeroData h in GameManager.data.heros)
+        {
+            GameObject go = GameObject.Instantiate(prefab, container.transform);
+            go.SetActive(true);
+            go.GetComponent<HeroWindowsItem>().Init(h);
+            pool.Add(go);
+        }
+
+    }
+
+}
