@@ -91,7 +91,7 @@ public static class Layout
     }
 
     /// <summary>
-    /// 面板不带关闭动画，点关闭立即销毁
+    /// 面板预制件，路径名即PanelType名
     /// </summary>
     static T Panel<T>(PanelType type) where T : PanelBase
     {
@@ -166,6 +166,7 @@ public static class Layout
         Fill(r);
     }
 
+    //面板都不填anim：没有关闭动画，点关闭立即销毁
     static void BuildPanels()
     {
         Fill(Panel<StoryPanel>(PanelType.storyPanel), "anim");
@@ -213,7 +214,8 @@ public static class Layout
         detail.down.transform.SetParent(detail.btns.transform);
 
         Fill(Panel<GetSoilderPanel>(PanelType.GetSoilderPanel), "anim");
-        Fill(Panel<WaitingPanel>(PanelType.WaitingPanel), "anim");
+        //等待中不能关，关了招募就白花了令牌
+        Fill(Panel<WaitingPanel>(PanelType.WaitingPanel), "anim", "exitBtn");
     }
 
     /// <summary>
@@ -295,14 +297,14 @@ public static class Layout
         MainPage mp = root.AddComponent<MainPage>();
         Transform t = root.transform;
 
-        mp.infoWin = Fill(Add<InfoWindow>("infoWin", t));
+        mp.infoWin = Fill(Add<InfoWindow>("infoWin", t), "closeBtn", "rootGo");
         Fill(mp);
 
         mp.msgWin = Add<MainPageMsgWindow>("msgWin", t);
         mp.msgWin.item = Go("item", mp.msgWin.transform);
         mp.msgWin.item.AddComponent<Text>();
         mp.msgWin.item.AddComponent<MainPageMsgItem>();
-        Fill(mp.msgWin);
+        Fill(mp.msgWin, "closeBtn", "rootGo");
 
         mp.heroWindow = Add<HeroWindow>("heroWindow", t);
         mp.heroWindow.prefab = Row<HeroWindowsItem>(mp.heroWindow.transform, "prefab");
