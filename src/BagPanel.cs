@@ -6,24 +6,15 @@ public class BagPanel : PanelBase
     public GameObject item;
     public GameObject container;
 
-    List<GameObject> pool = new List<GameObject>();
-
     public override void Refresh(object data)
     {
         base.Refresh(data);
-        foreach (GameObject go in pool)
-        {
-            Destroy(go);
-        }
-        pool = new List<GameObject>();
-
         //背包里的技能，头像是技能所属的英雄
         foreach (SkillData skill in data as List<SkillData>)
         {
             GameObject go = Instantiate(item, container.transform);
             go.SetActive(true);
             go.GetComponent<SkillItem>().Init(skill, skill.belong);
-            pool.Add(go);
         }
     }
 }

@@ -6,24 +6,15 @@ public class FriendPanel : PanelBase
     public GameObject item;
     public GameObject container;
 
-    List<GameObject> pool = new List<GameObject>();
-
     public override void Refresh(object data)
     {
         base.Refresh(data);
-        foreach (GameObject go in pool)
-        {
-            Destroy(go);
-        }
-        pool = new List<GameObject>();
-
         //每个部落一行，点击打开部落详情
         foreach (EnemyData e in data as List<EnemyData>)
         {
             GameObject go = Instantiate(item, container.transform);
             go.SetActive(true);
             go.GetComponent<FriendWindowItem>().Init(e);
-            pool.Add(go);
         }
     }
 }

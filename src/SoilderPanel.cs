@@ -6,24 +6,15 @@ public class SoilderPanel : PanelBase
     public GameObject item;
     public GameObject container;
 
-    List<GameObject> pool = new List<GameObject>();
-
     public override void Refresh(object data)
     {
         base.Refresh(data);
-        foreach (GameObject go in pool)
-        {
-            Destroy(go);
-        }
-        pool = new List<GameObject>();
-
         //每个英雄一行，点击打开英雄详情
         foreach (HeroData h in data as List<HeroData>)
         {
             GameObject go = Instantiate(item, container.transform);
             go.SetActive(true);
             go.GetComponent<HeroWindowsItem>().Init(h);
-            pool.Add(go);
         }
     }
 }
