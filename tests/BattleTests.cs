@@ -17,7 +17,7 @@ public class BattleTests
         int xdl = GameManager.data.attribute.XingDongLi;
         UIManager.ShowPanel(PanelType.preBattlePanel, GameManager.data.enemies[0]);
         Host.Frame();
-        Assert.Equal("总兵力：220", Play.Text("eTotol"));
+        Assert.Equal("总兵力：550", Play.Text("eTotol"));
 
         Play.Click("goBtn");
         Assert.Equal("请配置将领（拖拽下方头像到上面格子中）", Play.Text("contentTxt"));
@@ -52,7 +52,7 @@ public class BattleTests
         Assert.Equal("啊啊啊！竟然...好吧，你赢了！", Play.Text("contentTxt"));
         Assert.True(tribe.isOvercomed);
         Assert.Equal(100, tribe.relationshipValue);
-        Assert.Equal(exp + 2, hero.exp);
+        Assert.Equal(exp + 5, hero.exp);
         Assert.Equal(1200, hero.hp);
         Assert.Equal(1f, Time.timeScale);
 

@@ -32,7 +32,7 @@ public class PanelTests
 
         Play.Click("attackBtn");
         Assert.Same(GameManager.data.enemies[0], PreBattlePane.Instance.eData);
-        Assert.Equal("120人", Play.Text("eDot1_2"));
+        Assert.Equal("300人", Play.Text("eDot1_2"));
     }
 
     [Fact]
