@@ -28,11 +28,8 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Space = 32,
-        Escape = 27,
-        Return = 13,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
+        W = 119,
+        Z = 122,
     }
 
     public static class Input
@@ -174,7 +171,6 @@ namespace UnityEngine
         public static Color blue => new Color(0f, 0f, 1f);
         public static Color black => new Color(0f, 0f, 0f);
         public static Color white => new Color(1f, 1f, 1f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
 
         public static bool operator ==(Color x, Color y) => x.Equals(y);
         public static bool operator !=(Color x, Color y) => !x.Equals(y);

@@ -292,7 +292,7 @@ namespace UnityEngine
 
         internal static bool Runs(Component c)
         {
-            return !c.destroyed && c.gameObject.activeInHierarchy && (!(c is Behaviour b) || b.enabled);
+            return !c.destroyed && c.gameObject.activeInHierarchy;
         }
 
         // Awake for every component of the hierarchy that has become active: parent first.

@@ -224,10 +224,6 @@ namespace UnityEngine
 
         static void CopyFields(Object from, Object to, Dictionary<Object, Object> map)
         {
-            if (from is Behaviour b)
-            {
-                ((Behaviour)to).enabled = b.enabled;
-            }
             for (Type t = from.GetType(); t != null && !engineBases.Contains(t); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
@@ -449,16 +445,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
-
         public void Translate(Vector3 translation)
         {
             local = local + translation;
@@ -500,7 +486,6 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        public bool enabled { get; set; } = true;
     }
 
     public class MonoBehaviour : Behaviour
@@ -536,17 +521,6 @@ namespace UnityEngine
             Host.coroutines.Add(co);
             co.Step();
             return co;
-        }
-
-        public void StopAllCoroutines()
-        {
-            foreach (Coroutine co in Host.coroutines)
-            {
-                if (co.owner == (object)this)
-                {
-                    co.done = true;
-                }
-            }
         }
     }
 
