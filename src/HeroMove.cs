@@ -59,8 +59,9 @@ public class HeroMove : MonoBehaviour
         {
             return;
         }
-        // A walking hero whose target is gone stops idle instead of moving toward a null target.
-        if (GetComponent<HeroSpirite>().target == null)
+        // A hero walking to a target that is gone stops idle instead of moving toward a null target;
+        // walking home needs no target.
+        if (GetComponent<HeroSpirite>().state == enemyState.walkTo && GetComponent<HeroSpirite>().target == null)
         {
             print(GetComponent<HeroSpirite>().data.X + "::" + GetComponent<HeroSpirite>().data.Y + "not found");
             GetComponent<HeroSpirite>().StateMachine(enemyState.idle);

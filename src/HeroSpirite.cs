@@ -141,7 +141,8 @@ public class HeroSpirite : MonoBehaviour
             }
         }
         //------------------------
-        if (!string.IsNullOrEmpty(data.data.skill_2.id))
+        // Same chance roll as skill 1.
+        if (!string.IsNullOrEmpty(data.data.skill_2.id) && data.data.skill_2.gailv + data.data.speed / 5f > Random.Range(0, 100))
         {
             //limit:AOE.攻击自身-攻击目标-敌方全体-我方全体
             switch (data.data.skill_2.type)
@@ -183,7 +184,8 @@ public class HeroSpirite : MonoBehaviour
             }
         }
         //----------------------
-        if (!string.IsNullOrEmpty(data.data.skill_3.id))
+        // Same chance roll as skill 1.
+        if (!string.IsNullOrEmpty(data.data.skill_3.id) && data.data.skill_3.gailv + data.data.speed / 5f > Random.Range(0, 100))
         {
             //limit:AOE.攻击自身-攻击目标-敌方全体-我方全体
             switch (data.data.skill_3.type)

@@ -44,7 +44,8 @@ public class PreBattlePane : PanelBase
 
         // Enemy heroes are matched to slot widgets by grid X and Y; unmatched heroes still count
         // toward the total.
-        List<DotData> dots = (eData as EnemyData).heros;
+        // With no tribe (PreGame opens the pane with null) there is no enemy to show.
+        List<DotData> dots = (eData as EnemyData)?.heros ?? new List<DotData>();
         int total = 0;
         foreach (var d in dots)
         {
@@ -132,11 +133,12 @@ public class PreBattlePane : PanelBase
 
         RefreshTotol();
     }
-    public void SetOut(int x, int y)
+    // Clears the slot only while it still holds this hero; another hero dropped on it since stays.
+    public void SetOut(int x, int y, HeroData _d)
     {
         foreach (var d in meData)
         {
-            if (d.X == x && d.Y == y)
+            if (d.X == x && d.Y == y && d.data == _d)
             {
                 d.data = null;
             }

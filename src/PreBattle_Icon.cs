@@ -31,14 +31,15 @@ public class PreBattle_Icon : MonoBehaviour, IDragHandler, IBeginDragHandler, IE
         // Only objects tagged "dot" accept a drop; anything else sends the icon home.
         if (eventData.pointerCurrentRaycast.gameObject != null && eventData.pointerCurrentRaycast.gameObject.tag == "dot")
         {
-            eventData.pointerCurrentRaycast.gameObject.GetComponent<PreBattle_dot>().SetIn(data);
             //移出原位置
             if (currentDot != null)
             {
-                // The previous slot is cleared after the new one is filled.
-                PreBattlePane.Instance.SetOut(currentDot.X, currentDot.Y);
+                // The previous slot is cleared before the new one is filled, so a drop on the same
+                // slot keeps the hero.
+                PreBattlePane.Instance.SetOut(currentDot.X, currentDot.Y, data);
                 currentDot = null;
             }
+            eventData.pointerCurrentRaycast.gameObject.GetComponent<PreBattle_dot>().SetIn(data);
             //移到目标位置
             currentDot = new DotData()
             {
@@ -51,7 +52,7 @@ public class PreBattle_Icon : MonoBehaviour, IDragHandler, IBeginDragHandler, IE
         {
             if (currentDot != null)
             {
-                PreBattlePane.Instance.SetOut(currentDot.X, currentDot.Y);
+                PreBattlePane.Instance.SetOut(currentDot.X, currentDot.Y, data);
                 currentDot = null;
             }
             // Returns the icon to its parent's origin and leaves it unassigned.

@@ -50,10 +50,10 @@ public partial class Util
         PlayerData data =  GameManager.data;
 
         BinaryFormatter bf = new BinaryFormatter();
-        FileStream file = File.Create(Application.persistentDataPath + "\\papertribe");
-
-        bf.Serialize(file, data);
-        file.Close();
+        using (FileStream file = File.Create(Application.persistentDataPath + "\\papertribe"))
+        {
+            bf.Serialize(file, data);
+        }
 
         if (File.Exists(Application.persistentDataPath + "\\papertribe")) { Debug.Log("save ok ");}
     }
@@ -137,9 +137,11 @@ public partial class Util
         if (File.Exists(Application.persistentDataPath + "\\papertribe"))
         {
             BinaryFormatter bf = new BinaryFormatter();
-            FileStream file = File.Open(Application.persistentDataPath + "\\papertribe", FileMode.Open);
-            PlayerData output = (PlayerData)bf.Deserialize(file);
-            file.Close();
+            PlayerData output;
+            using (FileStream file = File.Open(Application.persistentDataPath + "\\papertribe", FileMode.Open))
+            {
+                output = (PlayerData)bf.Deserialize(file);
+            }
             Debug.Log("load ok");
             return output;
         }

@@ -37,7 +37,7 @@ public class WaitingPanel : PanelBase
 
     public override void Init(object d)
     {
-        base.Init(data);
+        base.Init(d);
         WaitingData waitingData = d as WaitingData;
         this.data = waitingData;
         nameTxt.text = waitingData.Name;

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
@@ -39,6 +41,36 @@ public class BattleTests
         HeroSpirite piece = Assert.Single(BattleManager.Instance.meInstance);
         Assert.Equal((1, 2), (piece.data.X, piece.data.Y));
         Assert.Same(GameManager.data.heros[0], piece.data.data);
+    }
+
+    [Fact]
+    public void DropOnItsOwnOrAnOccupiedCellKeepsEachHeroCounted()
+    {
+        Play.Ready();
+        GameManager.data.heros.Add(ConfigData.GetHero("shitou"));
+        UIManager.ShowPanel(PanelType.preBattlePanel, GameManager.data.enemies[0]);
+        Host.Frame();
+        // The icons as the screen dump lists them: 胡胖 (300), then 石头 (400).
+        string[] icons = Regex.Matches(Host.Dump(), @"#(\d+) childIcon").Select(m => "#" + m.Groups[1].Value).ToArray();
+        Host.Drag(icons[0], "dot1_1");
+        Host.Drag(icons[0], "dot1_1");
+        Assert.Equal("总兵力：300", Play.Text("meTotol"));
+
+        Host.Drag(icons[1], "dot1_1");
+        Assert.Equal("总兵力：400", Play.Text("meTotol"));
+        Host.Drag(icons[0], "dot1_2");
+        Assert.Equal("总兵力：700", Play.Text("meTotol"));
+    }
+
+    [Fact]
+    public void PreGameOpensThePaneWithNoTribe()
+    {
+        Play.Ready();
+        new GameObject("preGame").AddComponent<PreGame>();
+        Host.Frame();
+        Assert.Equal("总兵力：0", Play.Text("eTotol"));
+        Host.Drag("childIcon", "dot1_1");
+        Assert.Equal("总兵力：300", Play.Text("meTotol"));
     }
 
     [Fact]
@@ -132,6 +164,31 @@ public class BattleTests
         Host.Key(KeyCode.W);
         Host.Frame();
         Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void PieceWhoseTargetIsGoneStillWalksHomeAndEndsTheRound()
+    {
+        BattleManager bm = Field(new[] { H(1, 1) }, new[] { H(1, 1) });
+        HeroSpirite foe = bm.eInstance[0];
+        Vector3 home = foe.GetComponent<HeroMove>().originPos;
+        foe.transform.position = home + Vector3.left * 4;
+        foe.StateMachine(enemyState.walkBack);
+        foe.target = null;
+        Host.Run(1f);
+        Assert.True(Vector3.Distance(home, foe.transform.position) < 0.05f);
+        Assert.Equal("第2回合", Play.Text("roundTxt"));
+    }
+
+    [Fact]
+    public void SecondAndThirdSkillsRollTheirOwnChance()
+    {
+        BattleManager bm = Field(new[] { H(1, 1, speed: 0) }, new[] { H(1, 1) });
+        HeroSpirite me = bm.meInstance[0];
+        me.data.data.skill_2 = new SkillData { id = "s2", Name = "二", type = SkillType.meSingle, atk = 5, gailv = 0 };
+        me.data.data.skill_3 = new SkillData { id = "s3", Name = "三", type = SkillType.meSingle, def = 5, gailv = 100 };
+        me.DoAttack();
+        Assert.Equal((50, 55), (me.data.data.attack, me.data.data.def));
     }
 
     [Fact]
