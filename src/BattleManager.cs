@@ -53,7 +53,7 @@ public class BattleManager : MonoBehaviour
 
     // 当前总血量
     int meTotalHp;
-    int eTotleHp;
+    int eTotalHp;
 
     // 当前剩余血量
     int meCurrentHp;
@@ -114,7 +114,7 @@ public class BattleManager : MonoBehaviour
                 string resStr = "";
 
                 //计算一下经验 和血量
-                var sub = (eTotleHp - eCurrentHp) / 100;
+                var sub = (eTotalHp - eCurrentHp) / 100;
                 // Experience is the damage dealt to the enemy divided by 100, then split evenly by
                 // integer division. For example, 2350 damage gives 23 in total and 7 each for 3
                 // heroes. meHerosData must not be empty here, because the split divides by its
@@ -237,7 +237,7 @@ public class BattleManager : MonoBehaviour
 
         // Totals are reset before summing, because Init is public and can run more than once.
         meTotalHp = 0;
-        eTotleHp = 0;
+        eTotalHp = 0;
 
         foreach (var item in meHerosData)
         {
@@ -246,12 +246,12 @@ public class BattleManager : MonoBehaviour
 
         foreach (var item in eData.heros)
         {
-            eTotleHp += item.data.hp;
+            eTotalHp += item.data.hp;
         }
 
         meCurrentHp = meTotalHp;
 
-        eCurrentHp = eTotleHp;
+        eCurrentHp = eTotalHp;
 
         // Passing 0 only redraws both bars and texts at full, for example "1200/1200".
         AddHpUI(0, true);
@@ -270,7 +270,7 @@ public class BattleManager : MonoBehaviour
         speedBtn.onClick.AddListener(SpeedBtn);
     }
 
-    public void ShowSKillUI(SkillData d, string n)
+    public void ShowSkillUI(SkillData d, string n)
     {
         // The banner is destroyed by SkillAnim after 2 seconds.
         var skillUI = Instantiate(skillUIItem, skillContainer.transform);
@@ -343,9 +343,9 @@ public class BattleManager : MonoBehaviour
 
             eCurrentHp -= num;
 
-            bili = (float)eCurrentHp / (float)eTotleHp;
+            bili = (float)eCurrentHp / (float)eTotalHp;
             eBar.fillAmount = bili;
-            eHpTxt.text = eCurrentHp + "/" + eTotleHp;
+            eHpTxt.text = eCurrentHp + "/" + eTotalHp;
         }
     }
 
@@ -445,7 +445,7 @@ public class BattleManager : MonoBehaviour
                     FindSpiriteMe(d.thisX, d.thisY).ExecuteBuff(d, h);
                     break;
                 case SkillType.enemySingle:
-                    FindSpiriteEnemy(d.thisX, d.thisY).ExecuteDeuff(d,  h);
+                    FindSpiriteEnemy(d.thisX, d.thisY).ExecuteDebuff(d,  h);
                     break;
                 // The All cases loop over every piece in the list, dead ones included.
                 case SkillType.meAll:
@@ -458,7 +458,7 @@ public class BattleManager : MonoBehaviour
                 case SkillType.eAll:
                     foreach (var item in eInstance)
                     {
-                        item.ExecuteDeuff(d,  h);
+                        item.ExecuteDebuff(d,  h);
                     }
 
                     break;
@@ -475,13 +475,13 @@ public class BattleManager : MonoBehaviour
 
                     break;
                 case SkillType.eRound:
-                    FindSpiriteEnemy(d.thisX, d.thisY - 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteEnemy(d.thisX, d.thisY + 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteEnemy(d.thisX + 1, d.thisY + 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteEnemy(d.thisX + 1, d.thisY - 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteEnemy(d.thisX - 1, d.thisY + 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteEnemy(d.thisX - 1, d.thisY - 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteEnemy(d.thisX, d.thisY)?.ExecuteDeuff(d,  h);
+                    FindSpiriteEnemy(d.thisX, d.thisY - 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteEnemy(d.thisX, d.thisY + 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteEnemy(d.thisX + 1, d.thisY + 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteEnemy(d.thisX + 1, d.thisY - 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteEnemy(d.thisX - 1, d.thisY + 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteEnemy(d.thisX - 1, d.thisY - 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteEnemy(d.thisX, d.thisY)?.ExecuteDebuff(d,  h);
                     break;
             }
         }
@@ -494,7 +494,7 @@ public class BattleManager : MonoBehaviour
                     FindSpiriteEnemy(d.thisX, d.thisY).ExecuteBuff(d,  h);
                     break;
                 case SkillType.enemySingle:
-                    FindSpiriteMe(d.thisX, d.thisY).ExecuteDeuff(d, h);
+                    FindSpiriteMe(d.thisX, d.thisY).ExecuteDebuff(d, h);
                     break;
                 case SkillType.meAll:
                     foreach (var item in eInstance)
@@ -506,7 +506,7 @@ public class BattleManager : MonoBehaviour
                 case SkillType.eAll:
                     foreach (var item in meInstance)
                     {
-                        item.ExecuteDeuff(d,  h);
+                        item.ExecuteDebuff(d,  h);
                     }
 
                     break;
@@ -521,13 +521,13 @@ public class BattleManager : MonoBehaviour
 
                     break;
                 case SkillType.eRound:
-                    FindSpiriteMe(d.thisX, d.thisY - 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteMe(d.thisX, d.thisY + 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteMe(d.thisX + 1, d.thisY + 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteMe(d.thisX + 1, d.thisY - 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteMe(d.thisX - 1, d.thisY + 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteMe(d.thisX - 1, d.thisY - 1)?.ExecuteDeuff(d,  h);
-                    FindSpiriteMe(d.thisX, d.thisY)?.ExecuteDeuff(d,  h);
+                    FindSpiriteMe(d.thisX, d.thisY - 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteMe(d.thisX, d.thisY + 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteMe(d.thisX + 1, d.thisY + 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteMe(d.thisX + 1, d.thisY - 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteMe(d.thisX - 1, d.thisY + 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteMe(d.thisX - 1, d.thisY - 1)?.ExecuteDebuff(d,  h);
+                    FindSpiriteMe(d.thisX, d.thisY)?.ExecuteDebuff(d,  h);
                     break;
             }
         }
@@ -638,7 +638,7 @@ public class BattleManager : MonoBehaviour
         Time.timeScale = 1;
 
         // 计算经验 
-        var sub = (eTotleHp - eCurrentHp) / 100;
+        var sub = (eTotalHp - eCurrentHp) / 100;
         int num = sub / meHerosData.Count;
 
         // 将飞行兵的经验通给战棋兵里的数据
@@ -725,7 +725,7 @@ public class BattleManager : MonoBehaviour
         isBattle = false;
 
         // 计算一下经验 和血量
-        var sub = (eTotleHp - eCurrentHp) / 100;
+        var sub = (eTotalHp - eCurrentHp) / 100;
         int num = sub / meHerosData.Count;
         resStr += "本次部队获得总经验值：" + sub + "\n";
 

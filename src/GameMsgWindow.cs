@@ -26,8 +26,8 @@ public class GameMsgWindow : MonoBehaviour
     /// </summary>
     /// <param name="d"></param>
     /// <param name="isMe"></param>
-    /// <param name="isSKill"></param>
-    public void Add(string d, bool isMe, bool isSKill)
+    /// <param name="isSkill"></param>
+    public void Add(string d, bool isMe, bool isSkill)
     {
         // Enemy lines get the 【敌人】 prefix and are red in both cases. Our lines get 【己方】 and turn
         // blue only for skills; otherwise they keep the template colour.
@@ -36,7 +36,7 @@ public class GameMsgWindow : MonoBehaviour
         if (!isMe)
         {
             d = "【敌人】" + d;
-            if (isSKill)
+            if (isSkill)
             {
                 sp.GetComponent<Text>().color = Color.red;
             }
@@ -48,7 +48,7 @@ public class GameMsgWindow : MonoBehaviour
         else
         {
             d = "【己方】" + d;
-            if (isSKill)
+            if (isSkill)
             {
                 sp.GetComponent<Text>().color = Color.blue;
             }

@@ -77,7 +77,7 @@ public class HeroSpirite : MonoBehaviour
 
     }
 
-    IEnumerator RoundStartWating()
+    IEnumerator RoundStartWaiting()
     {
         // Pause after skills resolve so their effects and panels show before the hero walks.
         yield return new WaitForSeconds(2.5f);
@@ -106,34 +106,34 @@ public class HeroSpirite : MonoBehaviour
                         data.data.skill_1.thisX = data.X;
                         data.data.skill_1.thisY = data.Y;
                         BattleManager.Instance.DoSkill(data.data.skill_1, isMe, data.data);
-                        BattleManager.Instance.ShowSKillUI(data.data.skill_1, data.data.id);
+                        BattleManager.Instance.ShowSkillUI(data.data.skill_1, data.data.id);
                         break;
                     case SkillType.meAll:
                         BattleManager.Instance.DoSkill(data.data.skill_1, isMe, data.data);
-                        BattleManager.Instance.ShowSKillUI(data.data.skill_1, data.data.id);
+                        BattleManager.Instance.ShowSkillUI(data.data.skill_1, data.data.id);
                         break;
                     case SkillType.meRound:
                         data.data.skill_1.thisX = data.X;
                         data.data.skill_1.thisY = data.Y;
                         BattleManager.Instance.DoSkill(data.data.skill_1, isMe, data.data);
-                        BattleManager.Instance.ShowSKillUI(data.data.skill_1, data.data.id);
+                        BattleManager.Instance.ShowSkillUI(data.data.skill_1, data.data.id);
                         break;
                     case SkillType.enemySingle:
                         // Enemy single and area skills are centred on the current target's cell.
                         data.data.skill_1.thisX = target.data.X;
                         data.data.skill_1.thisY = target.data.Y;
                         BattleManager.Instance.DoSkill(data.data.skill_1, isMe, data.data);
-                        BattleManager.Instance.ShowSKillUI(data.data.skill_1, data.data.id);
+                        BattleManager.Instance.ShowSkillUI(data.data.skill_1, data.data.id);
                         break;
                     case SkillType.eRound:
                         data.data.skill_1.thisX = target.data.X;
                         data.data.skill_1.thisY = target.data.Y;
                         BattleManager.Instance.DoSkill(data.data.skill_1, isMe, data.data);
-                        BattleManager.Instance.ShowSKillUI(data.data.skill_1, data.data.id);
+                        BattleManager.Instance.ShowSkillUI(data.data.skill_1, data.data.id);
                         break;
                     case SkillType.eAll:
                         BattleManager.Instance.DoSkill(data.data.skill_1, isMe, data.data);
-                        BattleManager.Instance.ShowSKillUI(data.data.skill_1, data.data.id);
+                        BattleManager.Instance.ShowSkillUI(data.data.skill_1, data.data.id);
                         break;
                     default:
                         break;
@@ -151,33 +151,33 @@ public class HeroSpirite : MonoBehaviour
                     data.data.skill_2.thisX = data.X;
                     data.data.skill_2.thisY = data.Y;
                     BattleManager.Instance.DoSkill(data.data.skill_2, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_2, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_2, data.data.id);
                     break;
                 case SkillType.meAll:
                     BattleManager.Instance.DoSkill(data.data.skill_2, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_2, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_2, data.data.id);
                     break;
                 case SkillType.meRound:
                     data.data.skill_2.thisX = data.X;
                     data.data.skill_2.thisY = data.Y;
                     BattleManager.Instance.DoSkill(data.data.skill_2, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_2, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_2, data.data.id);
                     break;
                 case SkillType.enemySingle:
                     data.data.skill_2.thisX = target.data.X;
                     data.data.skill_2.thisY = target.data.Y;
                     BattleManager.Instance.DoSkill(data.data.skill_2, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_2, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_2, data.data.id);
                     break;
                 case SkillType.eRound:
                     data.data.skill_2.thisX = target.data.X;
                     data.data.skill_2.thisY = target.data.Y;
                     BattleManager.Instance.DoSkill(data.data.skill_2, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_2, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_2, data.data.id);
                     break;
                 case SkillType.eAll:
                     BattleManager.Instance.DoSkill(data.data.skill_2, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_2, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_2, data.data.id);
                     break;
                 default:
                     break;
@@ -194,39 +194,39 @@ public class HeroSpirite : MonoBehaviour
                     data.data.skill_3.thisX = data.X;
                     data.data.skill_3.thisY = data.Y;
                     BattleManager.Instance.DoSkill(data.data.skill_3, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_3, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_3, data.data.id);
                     break;
                 case SkillType.meAll:
                     BattleManager.Instance.DoSkill(data.data.skill_3, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_3, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_3, data.data.id);
                     break;
                 case SkillType.meRound:
                     data.data.skill_3.thisX = data.X;
                     data.data.skill_3.thisY = data.Y;
                     BattleManager.Instance.DoSkill(data.data.skill_3, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_3, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_3, data.data.id);
                     break;
                 case SkillType.enemySingle:
                     data.data.skill_3.thisX = target.data.X;
                     data.data.skill_3.thisY = target.data.Y;
                     BattleManager.Instance.DoSkill(data.data.skill_3, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_3, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_3, data.data.id);
                     break;
                 case SkillType.eRound:
                     data.data.skill_3.thisX = target.data.X;
                     data.data.skill_3.thisY = target.data.Y;
                     BattleManager.Instance.DoSkill(data.data.skill_3, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_3, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_3, data.data.id);
                     break;
                 case SkillType.eAll:
                     BattleManager.Instance.DoSkill(data.data.skill_3, isMe, data.data);
-                    BattleManager.Instance.ShowSKillUI(data.data.skill_3, data.data.id);
+                    BattleManager.Instance.ShowSkillUI(data.data.skill_3, data.data.id);
                     break;
                 default:
                     break;
             }
         }
-        StartCoroutine("RoundStartWating");
+        StartCoroutine("RoundStartWaiting");
     }
 
 
@@ -242,7 +242,7 @@ public class HeroSpirite : MonoBehaviour
         GetComponent<HeroHealth>().GetDamage(number);
     }
 
-    public virtual void ExecuteDeuff(SkillData d, HeroData h)
+    public virtual void ExecuteDebuff(SkillData d, HeroData h)
     {
         /*debuff*/
         if (isDead)

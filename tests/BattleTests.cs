@@ -220,7 +220,7 @@ public class BattleTests
         BattleManager bm = Field(new[] { H(1, 1) }, new[] { H(1, 1, 10000, def: foeDef, smart: foeSmart, speed: foeSpeed) });
         HeroSpirite foe = bm.eInstance[0];
         foe.data.data.hp = foeHp;
-        foe.ExecuteDeuff(new SkillData { hp = 1 }, new HeroData { hp = hp, attack = atk, smart = smart, speed = speed });
+        foe.ExecuteDebuff(new SkillData { hp = 1 }, new HeroData { hp = hp, attack = atk, smart = smart, speed = speed });
         Assert.Equal(10000 - damage, foe.GetComponent<HeroHealth>().currentHp);
     }
 
@@ -235,7 +235,7 @@ public class BattleTests
         Assert.Equal(720, me.GetComponent<HeroHealth>().currentHp);
         Assert.Equal(53, d.attack);
 
-        me.ExecuteDeuff(new SkillData { def = 60, smrt = 5 }, new HeroData());
+        me.ExecuteDebuff(new SkillData { def = 60, smrt = 5 }, new HeroData());
         Assert.Equal((0, 45), (d.def, d.smart));
         Assert.Equal(720, me.GetComponent<HeroHealth>().currentHp);
     }
