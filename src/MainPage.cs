@@ -138,7 +138,7 @@ public class MainPage : MonoBehaviour
         searchBtn.onClick.AddListener(SearchBtn);
         bagBtn.onClick.AddListener(BagBtn);
         enemiesBtn.onClick.AddListener(FriendBtn);
-        achieveBtn.onClick.AddListener(AchievemtnBtn);
+        achieveBtn.onClick.AddListener(AchievementBtn);
         helpBtn.onClick.AddListener(HelpBtn);
         soilderBtn.onClick.AddListener(SoilderBtn);
         nextWeekbtn.onClick.AddListener(NextWeekBtn);
@@ -288,7 +288,7 @@ public class MainPage : MonoBehaviour
         }
         UIManager.ShowPop(new PopData(true, "系统", "开发中\n觉得介款游戏好玩，可以关注微信公众号“示例游戏社”免费获取激活码和其他更多信息哦~~", "admin", PopType.system, null, "好的吧", "不了", null));
     }
-    public void AchievemtnBtn()
+    public void AchievementBtn()
     {
         if (redDot_achieve.activeSelf)
         {

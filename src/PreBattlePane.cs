@@ -124,14 +124,14 @@ public class PreBattlePane : PanelBase
             if (d.X == x && d.Y == y)
             {
                 d.data = _d;
-                RefreshTotol();
+                RefreshTotal();
                 return;
             }
         }
 
         meData.Add(new DotData() { X = x, Y = y, data = _d });
 
-        RefreshTotol();
+        RefreshTotal();
     }
     // Clears the slot only while it still holds this hero; another hero dropped on it since stays.
     public void SetOut(int x, int y, HeroData _d)
@@ -143,10 +143,10 @@ public class PreBattlePane : PanelBase
                 d.data = null;
             }
         }
-        RefreshTotol();
+        RefreshTotal();
     }
 
-    void RefreshTotol()
+    void RefreshTotal()
     {
         int total = 0;
         foreach (var d in meData)
