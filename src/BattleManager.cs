@@ -114,13 +114,13 @@ public class BattleManager : MonoBehaviour
                 string resStr = "";
 
                 //计算一下经验 和血量
-                var sub = (eTotalHp - eCurrentHp) / 100;
+                var totalExp = (eTotalHp - eCurrentHp) / 100;
                 // Experience is the damage dealt to the enemy divided by 100, then split evenly by
                 // integer division. For example, 2350 damage gives 23 in total and 7 each for 3
                 // heroes. meHerosData must not be empty here, because the split divides by its
                 // count.
-                int num = sub / meHerosData.Count;
-                resStr += "本次部队获得总经验值：" + sub + "\n";
+                int expEach = totalExp / meHerosData.Count;
+                resStr += "本次部队获得总经验值：" + totalExp + "\n";
 
                 // 将飞行兵的经验通给战棋兵里的数据
                 foreach (var item in meInstance)
@@ -129,15 +129,15 @@ public class BattleManager : MonoBehaviour
                     {
                         if (data.id == item.data.data.id)
                         {
-                            data.exp += num;
+                            data.exp += expEach;
                             // Each battle piece is matched back to the saved hero by id. Its
                             // current hp is written back, capped at 1.2 times maxHp, so maxHp 500
                             // caps at 600.
-                            int dieNum = item.GetComponent<HeroHealth>().currentHp;
-                            if(dieNum > data.maxHp * 1.2){
-                                dieNum = (int)(data.maxHp* 1.2);
+                            int hp = item.GetComponent<HeroHealth>().currentHp;
+                            if(hp > data.maxHp * 1.2){
+                                hp = (int)(data.maxHp* 1.2);
                             }
-                            data.hp = dieNum;//HeroHealth
+                            data.hp = hp;//HeroHealth
                         }                       
                     }
                 }
@@ -317,7 +317,6 @@ public class BattleManager : MonoBehaviour
     {
         // num is damage: a positive value lowers team hp and a negative value raises it. There is
         // no upper clamp, but Image.fillAmount is itself clamped to 0..1.
-        float bili;
         if (isMe)
         {
             // Damage above the remaining hp is cut to the remainder, so hp stops at exactly 0.
@@ -329,9 +328,7 @@ public class BattleManager : MonoBehaviour
 
             meCurrentHp -= num;
 
-            bili = (float)meCurrentHp / (float)meTotalHp;
-
-            meBar.fillAmount = bili;
+            meBar.fillAmount = (float)meCurrentHp / meTotalHp;
             meHpTxt.text = meCurrentHp + "/" + meTotalHp;
         }
         else
@@ -343,8 +340,7 @@ public class BattleManager : MonoBehaviour
 
             eCurrentHp -= num;
 
-            bili = (float)eCurrentHp / (float)eTotalHp;
-            eBar.fillAmount = bili;
+            eBar.fillAmount = (float)eCurrentHp / eTotalHp;
             eHpTxt.text = eCurrentHp + "/" + eTotalHp;
         }
     }
@@ -638,8 +634,8 @@ public class BattleManager : MonoBehaviour
         Time.timeScale = 1;
 
         // 计算经验 
-        var sub = (eTotalHp - eCurrentHp) / 100;
-        int num = sub / meHerosData.Count;
+        var totalExp = (eTotalHp - eCurrentHp) / 100;
+        int expEach = totalExp / meHerosData.Count;
 
         // 将飞行兵的经验通给战棋兵里的数据
         foreach (var item in meInstance)
@@ -648,13 +644,13 @@ public class BattleManager : MonoBehaviour
             {
                 if (data.id == item.data.data.id)
                 {
-                    data.exp += num;
-                    int dieNum = item.GetComponent<HeroHealth>().currentHp;
+                    data.exp += expEach;
+                    int hp = item.GetComponent<HeroHealth>().currentHp;
                     // Same 1.2 times maxHp cap as retreat.
-                    if(dieNum > data.maxHp *1.2){
-                        dieNum = (int)(data.maxHp* 1.2);
+                    if(hp > data.maxHp *1.2){
+                        hp = (int)(data.maxHp* 1.2);
                     }
-                    data.hp = dieNum;//HeroHealth
+                    data.hp = hp;//HeroHealth
                 }                       
             }
         }
@@ -686,7 +682,7 @@ public class BattleManager : MonoBehaviour
             }
         }
 
-        resStr += "本次部队获得总经验值：" + sub + "\n";
+        resStr += "本次部队获得总经验值：" + totalExp + "\n";
 
         UIManager.ShowPop(new PopData(true, eData.Name ?? "", "啊啊啊！竟然..." + resData,
             eData.id ?? "",
@@ -725,9 +721,9 @@ public class BattleManager : MonoBehaviour
         isBattle = false;
 
         // 计算一下经验 和血量
-        var sub = (eTotalHp - eCurrentHp) / 100;
-        int num = sub / meHerosData.Count;
-        resStr += "本次部队获得总经验值：" + sub + "\n";
+        var totalExp = (eTotalHp - eCurrentHp) / 100;
+        int expEach = totalExp / meHerosData.Count;
+        resStr += "本次部队获得总经验值：" + totalExp + "\n";
 
         // 将飞行兵的经验通给战棋兵里的数据
         foreach (var item in meInstance)
@@ -736,13 +732,13 @@ public class BattleManager : MonoBehaviour
             {
                 if (data.id == item.data.data.id)
                 {
-                    data.exp += num;
-                    int dieNum = item.GetComponent<HeroHealth>().currentHp;
+                    data.exp += expEach;
+                    int hp = item.GetComponent<HeroHealth>().currentHp;
                     // After a defeat, saved hp is capped at maxHp instead of 1.2 times maxHp.
-                    if(dieNum > data.maxHp){
-                        dieNum = data.maxHp;
+                    if(hp > data.maxHp){
+                        hp = data.maxHp;
                     }
-                    data.hp = dieNum;//HeroHealth
+                    data.hp = hp;//HeroHealth
                 }                       
             }
         }
