@@ -24,7 +24,7 @@ public class HeroAttack : MonoBehaviour
         // target must already be set. The coroutine started above first waits attackTime, so the
         // damage below lands in this frame, before the coroutine continues.
         var me = GetComponent<HeroSpirite>().data.data;
-        var other = GetComponent<HeroSpirite>().target.GetComponent<HeroSpirite>().data.data;
+        var other = GetComponent<HeroSpirite>().target.data.data;
 
         float meHp = me.hp;
         float meAtk = me.attack;

@@ -253,19 +253,15 @@ public class HeroSpirite : MonoBehaviour
         int finalNum = 0;
         if (d.hp > 0)
         {
-            HeroData myData = GetComponent<HeroSpirite>().data.data;
-            HeroData enemyData = h;
-            float oriHp = myData.hp;
-            float oriAtk = myData.attack;
-            float oriDef = myData.def;
-            float oriSmrt = myData.smart;
-            float oriLuk = myData.speed;
+            float oriHp = data.data.hp;
+            float oriDef = data.data.def;
+            float oriSmrt = data.data.smart;
+            float oriLuk = data.data.speed;
 
-            float eHp = enemyData.hp;
-            float eAtk = enemyData.attack;
-            float eDef = enemyData.def;
-            float eSmrt = enemyData.smart;
-            float eLuk = enemyData.speed;
+            float eHp = h.hp;
+            float eAtk = h.attack;
+            float eSmrt = h.smart;
+            float eLuk = h.speed;
 
             // Example: attacker 1000 troops and defender 800 give a base of 200, and the base
             // never exceeds the defender's troops.
@@ -308,13 +304,12 @@ public class HeroSpirite : MonoBehaviour
                 lukGap = -absDmg * 0.05f;//最高下伤5%
             }
 
-            float dmgIndex1 = absDmg + hpGap + atkGap + smtGap + lukGap;
-            float dmgIndex = dmgIndex1;
+            float dmgIndex = absDmg + hpGap + atkGap + smtGap + lukGap;
 
 
             print(d.Name + ":" + h.Name
                 + oriHp + "的血+" + d.hp + "的buff+"
-                + string.Format("dmg1_ab{0}", dmgIndex1)
+                + string.Format("dmg1_ab{0}", dmgIndex)
                 + string.Format("absDmg{0} hpGap {1}+ atkGap {2}+ smtGap{3} + luckGap{4} =>",
                 absDmg, hpGap, atkGap, smtGap, lukGap)
                 + dmgIndex);
@@ -389,19 +384,8 @@ public class HeroSpirite : MonoBehaviour
         int finalNum = 0;
         if (d.hp > 0)
         {
-            HeroData myData = GetComponent<HeroSpirite>().data.data;
-            HeroData enemyData = h;
-            float oriHp = myData.maxHp;
-            float oriAtk = myData.attack;
-            float oriDef = myData.def;
-            float oriSmrt = myData.smart;
-            float oriLuk = myData.speed;
-
-            float eHp = enemyData.maxHp;
-            float eAtk = enemyData.attack;
-            float eDef = enemyData.def;
-            float eSmrt = enemyData.smart;
-            float eLuk = enemyData.speed;
+            float oriHp = data.data.maxHp;
+            float eSmrt = h.smart;
 
             // Heal ratio: hp 50 gives 0.2, and the caster's smart of 100 scales it by 1.1. On 1000
             // max troops that heals 220.
