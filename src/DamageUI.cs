@@ -16,9 +16,8 @@ public class DamageUI : MonoBehaviour
         }
         else
         {
-            int num1 = Mathf.Abs(num);
             txt.color = Color.green;
-            txt.text = "+" + num1;
+            txt.text = "+" + Mathf.Abs(num);
         }
 
         Destroy(gameObject, 1.5f);

@@ -8,8 +8,7 @@ public class MsgItem : MonoBehaviour
     public RawImage icon;
     public void Init(MessageData data)
     {
-        string tt = string.Format("{0}年{1}月{2}周", data.year, data.month, data.week);
-        time.text = tt;
+        time.text = string.Format("{0}年{1}月{2}周", data.year, data.month, data.week);
         content.text = data.content;
         if(icon != null)
         {

@@ -47,12 +47,10 @@ public partial class Util
 
     public static void Save()
     {
-        PlayerData data =  GameManager.data;
-
         BinaryFormatter bf = new BinaryFormatter();
         using (FileStream file = File.Create(Application.persistentDataPath + "\\papertribe"))
         {
-            bf.Serialize(file, data);
+            bf.Serialize(file, GameManager.data);
         }
 
         if (File.Exists(Application.persistentDataPath + "\\papertribe")) { Debug.Log("save ok ");}
@@ -61,17 +59,9 @@ public partial class Util
     public static AttributeData DealConfig(AttributeData d)
     {
         //先把配置的数值转换为百分比
-        float f = GameManager.data.attribute.population;
-        float f1 = d.population;
-        d.population = (int)(f * (f1 / 100));
-
-        float f2 = GameManager.data.attribute.food;
-        float f21 = d.food;
-        d.food = (int)(f2 * (f21 / 100));
-
-        float f3 = GameManager.data.attribute.meat;
-        float f31 = d.meat;
-        d.meat = (int)(f3 * (f31 / 100));
+        d.population = (int)(GameManager.data.attribute.population * (d.population / 100f));
+        d.food = (int)(GameManager.data.attribute.food * (d.food / 100f));
+        d.meat = (int)(GameManager.data.attribute.meat * (d.meat / 100f));
 
         return d;
     }
