@@ -3,10 +3,10 @@ using UnityEngine;
 public class Gap : MonoBehaviour {
 
     float timer = 1;
-    public System.Action a;
+    public System.Action action;
     public void Init(System.Action ac)
     {
-        this.a = ac;
+        action = ac;
     }
 
     void Update()
@@ -14,7 +14,7 @@ public class Gap : MonoBehaviour {
         timer -= Time.deltaTime;
         if (timer< 0)
         {
-            a();
+            action();
         }
     }
 }

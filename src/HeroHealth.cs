@@ -32,14 +32,14 @@ public class HeroHealth : MonoBehaviour
         BattleManager.Instance.AddHpUI(number,GetComponent<HeroSpirite>().isMe);
         currentHp -= number;
         var fbx = Resources.Load<GameObject>(Const.gamePrefabFloder + "damageUI");
-        var fInt = Instantiate(fbx, gameObject.transform.position, Quaternion.identity);
-        fInt.GetComponent<DamageUI>().Init(number);
+        var damageUI = Instantiate(fbx, gameObject.transform.position, Quaternion.identity);
+        damageUI.GetComponent<DamageUI>().Init(number);
 
         /*是否受伤?回血?*/
         if (number > 0)
         {
-            var shui = Instantiate(damageHpFbx, gameObject.transform.position, Quaternion.identity);
-            Destroy(shui, 1f);
+            var damage = Instantiate(damageHpFbx, gameObject.transform.position, Quaternion.identity);
+            Destroy(damage, 1f);
             GetComponent<DG.Tweening.DOTweenAnimation>().DORestart();
             AudioManager.Instance.PlayEfmMult("dmg");
         }

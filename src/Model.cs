@@ -615,7 +615,7 @@ public class PopData
     /// id picks the icon file within the folder chosen by tp; button labels default to Chinese
     /// text.
     /// </summary>
-    public PopData(bool isTip, string name, string content, string id, PopType tp, UnityAction _okCall = null, string ok = "好的吧", string cacel = "不了", UnityAction _cancelCall = null)
+    public PopData(bool isTip, string name, string content, string id, PopType tp, UnityAction _okCall = null, string ok = "好的吧", string cancel = "不了", UnityAction _cancelCall = null)
     {
         heroId = id;
         this.isTip = isTip;
@@ -623,7 +623,7 @@ public class PopData
         this.content = content;
         type = tp;
         okString = ok;
-        cancelString = cacel;
+        cancelString = cancel;
         okCall = _okCall;
         cancelCall = _cancelCall;
     }
