@@ -29,21 +29,14 @@ public class GameMsgWindow : MonoBehaviour
     /// <param name="isSkill"></param>
     public void Add(string d, bool isMe, bool isSkill)
     {
-        // Enemy lines get the 【敌人】 prefix and are red in both cases. Our lines get 【己方】 and turn
-        // blue only for skills; otherwise they keep the template colour.
+        // Enemy lines get the 【敌人】 prefix and are red. Our lines get 【己方】 and turn blue only for
+        // skills; otherwise they keep the template colour.
         var sp = Instantiate(item, itemContainer.transform);
         sp.SetActive(true);
         if (!isMe)
         {
             d = "【敌人】" + d;
-            if (isSkill)
-            {
-                sp.GetComponent<Text>().color = Color.red;
-            }
-            else
-            {
-                sp.GetComponent<Text>().color = Color.red;
-            }
+            sp.GetComponent<Text>().color = Color.red;
         }
         else
         {

@@ -15,12 +15,9 @@ public class HeroWindow : MonoBehaviour
         tgl.onValueChanged.RemoveAllListeners();
         tgl.onValueChanged.AddListener((bool b) =>
         {
-            if (b == true)
+            if (b)
             {
-                if (b == true)
-                {
-                    anim.DORestart(false);
-                }
+                anim.DORestart(false);
             }
             else
             {

@@ -305,7 +305,7 @@ public class MainPage : MonoBehaviour
 
         if (GameManager.BattleOverBridgeData != null)
         {
-            string dialog = (GameManager.BattleOverBridgeData as string);
+            string dialog = GameManager.BattleOverBridgeData as string;
             UIManager.ShowPop(new PopData(true, GameManager.data.currentReporterHero.Name, dialog, GameManager.data.currentReporterHero.id, PopType.hero, null, "好的吧", "不了", null));
             GameManager.BattleOverBridgeData = null;
         }

@@ -60,12 +60,12 @@ public class PreBattlePane : PanelBase
                         obj.txt.text = d.data.hp.ToString() + "人";
                     }
                     /*图片显示*/
-                    (obj.gameObject.GetComponent<RawImage>()).texture
+                    obj.gameObject.GetComponent<RawImage>().texture
                         = Resources.Load<Texture>(Const.heroIconFloderPath + d.data.id);
 
                     /*查看人物状态反向攻击的逻辑*/
-                    (obj.gameObject).AddComponent<Button>();
-                    (obj.gameObject).GetComponent<Button>().onClick.AddListener(() =>
+                    obj.gameObject.AddComponent<Button>();
+                    obj.gameObject.GetComponent<Button>().onClick.AddListener(() =>
                     {
 
                         UIManager.ShowPanel(PanelType.enemyHero, d.data);

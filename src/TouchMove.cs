@@ -15,7 +15,6 @@ public class TouchMove : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDra
     {
         if(!isDrag)
         {
-            isDrag = false;
             onClick?.Invoke();
         }
 
