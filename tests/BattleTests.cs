@@ -8,7 +8,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs 10–11, pre-battle and battle through the real scenes, then the battle rules on real pieces.
+/// Pre-battle and battle through the real scenes, then the battle rules on real pieces.
 /// </summary>
 public class BattleTests
 {

@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// The rules under every job that need no scene: save and load, numbers, rewards, skills.
+/// The rules that need no scene: save and load, numbers, rewards, skills.
 /// </summary>
 public class DataTests
 {
